@@ -49,12 +49,13 @@ namespace Calrevel.Iiko.Pos
                     || LastAuthTime.AddMinutes(8) < DateTime.Now)
                 {
                     // Login goes through a separate client without an authenticator, otherwise
-                    // fetching the token would recurse into this method.
+                    // fetching the token would recurse into this method. A non-OK reply is returned,
+                    // not thrown, so that the checks below read its status.
                     var authClient = new RestClient(BaseUri);
                     var authRequest = new RestRequest(LoginRoute)
                         .AddParameter(UserNameParametrKey, AuthData.Login)
                         .AddParameter(PasswordParametrKey, AuthData.Password);
-                    var response = authClient.Execute<object>(authRequest, Logger);
+                    var response = authClient.Execute<object>(authRequest, Logger, throwOnError: false);
                     // The reply body is the bare token in JSON quotes; stripping every quote
                     // leaves the raw token string.
                     var content = response.Content?.Replace("\"", string.Empty);

@@ -27,7 +27,7 @@ namespace Calrevel.Iiko.Pos
             return this;
         }
 
-        public IPaymentClient GetPaymentClient()
+        public Interfaces.IPaymentClient GetPaymentClient()
         {
             // Both checks run on every Get call, so a missing setter fails here instead of inside
             // the client constructor.

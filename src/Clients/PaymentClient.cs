@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace Calrevel.Iiko.Pos.Clients
 {
-    internal class PaymentClient : IikoPosClientBase, IPaymentClient
+    internal class PaymentClient : IikoPosClientBase, Interfaces.IPaymentClient
     {
         public PaymentClient(IikoPosAuthenticateData authData, Serilog.ILogger logger) : base(authData, logger) { }
 

@@ -14,10 +14,10 @@ namespace Calrevel.Iiko.Pos.Extensions
     {
         /// <summary>
         /// Blocks on ExecuteAsync, so a caller on a single-threaded synchronization context can
-        /// deadlock. Throws on a null response, null Data or any ErrorException, so a returned
-        /// response always has Data.
+        /// deadlock. Throws on a null response; unless throwOnError is false, also on null Data or
+        /// any ErrorException, so a returned response then always has Data.
         /// </summary>
-        public static RestResponse<T> Execute<T>(this RestClient client, RestRequest request, ILogger logger = null) where T : class
+        public static RestResponse<T> Execute<T>(this RestClient client, RestRequest request, ILogger logger = null, bool throwOnError = true) where T : class
         {
             if (client  == null) throw new ArgumentNullException(nameof(client));
             if (request == null) throw new ArgumentNullException(nameof(request));
@@ -28,6 +28,7 @@ namespace Calrevel.Iiko.Pos.Extensions
             {
                 response = client.ExecuteAsync<T>(request).GetAwaiter().GetResult();
                 if (response == null) throw new WebException("Response is null.");
+                if (!throwOnError) return response;
                 // Checked before ErrorException, so a deserialization failure surfaces as this
                 // WebException rather than the original error.
                 if (response.Data == null) throw new WebException("The server did not respond correctly to the request.");

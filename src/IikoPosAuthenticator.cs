@@ -4,6 +4,7 @@ using RestSharp;
 using RestSharp.Authenticators;
 using Serilog;
 using System;
+using System.Collections.Concurrent;
 using System.Net;
 using System.Security.Authentication;
 using System.Threading.Tasks;
@@ -23,11 +24,10 @@ namespace Calrevel.Iiko.Pos
         private readonly Uri BaseUri;
         private readonly IikoPosAuthenticateData AuthData;
         /// <summary>
-        /// The token and its time are static, so every authenticator instance in the process shares
-        /// one token regardless of which server or credentials it was built with.
+        /// Tokens and their login times are static and kept per server and login, so every
+        /// authenticator in the process for one account shares its token and no server gets another's.
         /// </summary>
-        private static string AuthToken;
-        private static DateTime LastAuthTime;
+        private static readonly ConcurrentDictionary<(Uri, string), (string Token, DateTime Time)> AuthTokens = new();
 
         public IikoPosAuthenticator(Uri baseUri,
             IikoPosAuthenticateData authData,
@@ -45,17 +45,20 @@ namespace Calrevel.Iiko.Pos
             {
                 // A token is reused for eight minutes after it was fetched; an empty or whitespace
                 // token forces a fresh login.
-                if (string.IsNullOrWhiteSpace(AuthToken)
-                    || LastAuthTime.AddMinutes(8) < DateTime.Now)
+                var key = (BaseUri, AuthData.Login);
+                AuthTokens.TryGetValue(key, out var auth);
+                if (string.IsNullOrWhiteSpace(auth.Token)
+                    || auth.Time.AddMinutes(8) < DateTime.Now)
                 {
                     // Login goes through a separate client without an authenticator, otherwise
                     // fetching the token would recurse into this method. A non-OK reply is returned,
-                    // not thrown, so that the checks below read its status.
-                    var authClient = new RestClient(BaseUri);
+                    // not thrown, so that the checks below read its status. It is not logged by the
+                    // helper, as its query holds the password; the catches below log its failures.
+                    using var authClient = new RestClient(BaseUri);
                     var authRequest = new RestRequest(LoginRoute)
                         .AddParameter(UserNameParametrKey, AuthData.Login)
                         .AddParameter(PasswordParametrKey, AuthData.Password);
-                    var response = authClient.Execute<object>(authRequest, Logger, throwOnError: false);
+                    var response = authClient.Execute<object>(authRequest, null, throwOnError: false);
                     // The reply body is the bare token in JSON quotes; stripping every quote
                     // leaves the raw token string.
                     var content = response.Content?.Replace("\"", string.Empty);
@@ -69,17 +72,17 @@ namespace Calrevel.Iiko.Pos
                         }
                         else
                         {
-                            throw new Exception("Authentication failed.");
+                            throw new Exception("Authentication failed.", response.ErrorException);
                         }
                     }
 
                     // The token and time are set only after an OK reply, so a failed login keeps
                     // the previous token.
-                    AuthToken = content;
-                    LastAuthTime = DateTime.Now;
+                    auth = (content, DateTime.Now);
+                    AuthTokens[key] = auth;
                 }
 
-                request.AddHeader(AccessTokenHeaderKey, AuthToken)
+                request.AddHeader(AccessTokenHeaderKey, auth.Token)
                     .AddHeader(ContentTypeHeaderKey, ContentTypeHeaderValue);
 
                 return default;

@@ -15,7 +15,7 @@ var tokens = new ConcurrentDictionary<string, bool>();
 app.MapGet("api/v2/getAccessToken", (string userName, string password) =>
 {
     if (userName != config["login"] || password != config["password"])
-        return Results.Json("Wrong user name or password", statusCode: 401);
+        return Results.Text("Wrong user name or password", statusCode: 401);
     var token = Guid.NewGuid().ToString();
     tokens[token] = true;
     return Results.Json(token);

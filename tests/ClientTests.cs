@@ -46,16 +46,19 @@ namespace Calrevel.Iiko.Pos.Tests
         public LoginTests(PosStubFixture pos) => _pos = pos;
 
         [Fact]
-        public void OneLoginServesEveryClient()
+        public void OneLoginServesEveryClientOfTheServerAndThePasswordIsNotLogged()
         {
             PosStubFixture.ClearToken();
             var sink = new CollectingSink();
 
             _pos.Builder(sink.Logger()).GetPaymentClient().GetPayments(Data.Order, DiscountsMode.Default);
-            _pos.Builder(sink.Logger()).GetGuestClient().GetWallets(Data.Guest, SearchScopeMode.Default);
+            // The shared token spares a second login, so a wrong password goes unnoticed here...
+            _pos.Builder(sink.Logger(), "wrong").GetGuestClient().GetWallets(Data.Guest, SearchScopeMode.Default);
+            // ...but another server name logs in for a token of its own.
+            var otherServer = _pos.Builder(sink.Logger(), "wrong", "localhost").GetPaymentClient();
+            Assert.Throws<AuthenticationException>(() => otherServer.GetPayments(Data.Order, DiscountsMode.Default));
 
-            var paths = sink.Events.Select(e => e.Properties["Path"].ToString()).ToList();
-            Assert.Equal(new[] { "\"/api/v2/getAccessToken\"", "\"/api/v2/getPayments\"", "\"/api/v2/guests/userWallets\"" }, paths);
+            Assert.DoesNotContain(sink.Events, e => e.RenderMessage().Contains(PosStubFixture.Password));
         }
 
         [Fact]
@@ -87,6 +90,7 @@ namespace Calrevel.Iiko.Pos.Tests
             Assert.Equal(4, data.Infos.Count);
             Assert.Equal(2, data.Loyaty.ProgramResults.Count);
             Assert.Equal("Ivan Petrov", data.User.FullName);
+            Assert.Equal(2, data.Loyaty.ProgramResults[0].Combos[0].Groups.Count);
         }
 
         [Fact]

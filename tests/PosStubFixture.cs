@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -46,15 +47,15 @@ namespace Calrevel.Iiko.Pos.Tests
             if (!started.Wait(TimeSpan.FromSeconds(30))) throw new InvalidOperationException("The stand-in POS server did not start.");
         }
 
-        public IikoPosClientBuilder Builder(ILogger logger, string password = Password) => new IikoPosClientBuilder()
-            .SetAuthenticateData(new IikoPosAuthenticateData { Server = "127.0.0.1", Port = Port, Login = Login, Password = password })
+        public IikoPosClientBuilder Builder(ILogger logger, string password = Password, string server = "127.0.0.1") => new IikoPosClientBuilder()
+            .SetAuthenticateData(new IikoPosAuthenticateData { Server = server, Port = Port, Login = Login, Password = password })
             .SetLogger(logger);
 
-        /// <summary>Empties the token that every client in the process shares.</summary>
+        /// <summary>Empties the tokens that the clients in the process share.</summary>
         public static void ClearToken()
         {
             var authenticator = typeof(IikoPosClientBuilder).Assembly.GetType("Calrevel.Iiko.Pos.IikoPosAuthenticator");
-            authenticator.GetField("AuthToken", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ((IDictionary)authenticator.GetField("AuthTokens", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         }
 
         public void Dispose()

@@ -1,6 +1,7 @@
 using RestSharp;
 using RestSharp.Authenticators;
 using System;
+using System.Collections.Concurrent;
 using System.Security.Authentication;
 using System.Threading.Tasks;
 using Calrevel.Iiko.Pos.Extensions;
@@ -19,11 +20,10 @@ namespace Calrevel.Iiko.Pos.Base
     private readonly IikoPosAuthenticateData AuthData;
 
 		/// <summary>
-		/// These fields are static, so every client in the process shares one token and login time,
-		/// whatever server or account it uses.
+		/// Tokens and login times are static and kept per server and login, so every client in the
+		/// process for one account shares them, and no server gets another's token.
 		/// </summary>
-		private static string AuthToken;
-		private static DateTime LastAuthTime;
+		private static readonly ConcurrentDictionary<(Uri, string), (string Token, DateTime Time)> AuthTokens = new();
 
 		/// <summary>
 		/// Конструктор
@@ -58,19 +58,21 @@ namespace Calrevel.Iiko.Pos.Base
 		{
 			ValueTask valueTask;
 
-      var loginClient = new RestClient(BaseUri);
+      using var loginClient = new RestClient(BaseUri);
 
       try
       {
         // For example, a token obtained at 10:00 is reused until 10:08. After that, the next
         // request logs in again.
-        if (string.IsNullOrWhiteSpace(AuthToken) || LastAuthTime.AddMinutes(8) < DateTime.Now)
+        var key = (BaseUri, AuthData.Login);
+        AuthTokens.TryGetValue(key, out var auth);
+        if (string.IsNullOrWhiteSpace(auth.Token) || auth.Time.AddMinutes(8) < DateTime.Now)
 				{
 					var loginRequest = new RestRequest(LoginRoute, Method.Get)
 						.AddParameter(UserNameParametrKey, AuthData.Login, true)
 						.AddParameter(PasswordParametrKey, AuthData.Password, true);
 
-					var loginResponse = loginClient.Execute<object>(loginRequest, null);
+					var loginResponse = loginClient.Execute<object>(loginRequest, null, throwOnError: false);
 					// The token arrives as a JSON string, so its quotes are stripped to get the
 					// raw value.
 					var token = loginResponse.Content?.Replace("\"", string.Empty);
@@ -84,12 +86,12 @@ namespace Calrevel.Iiko.Pos.Base
 
 					// The token is cached only after the checks pass, so a failed login leaves the
 					// cached token and time unchanged.
-					AuthToken = token;
+					auth = (token, DateTime.Now);
 
-					LastAuthTime = DateTime.Now;
+					AuthTokens[key] = auth;
         }
 
-        request.AddHeader(AccessTokenHeaderKey, AuthToken).AddHeader(ContentTypeHeaderKey, ContentTypeHeaderValue);
+        request.AddHeader(AccessTokenHeaderKey, auth.Token).AddHeader(ContentTypeHeaderKey, ContentTypeHeaderValue);
         valueTask = new ValueTask();
       }
       catch(AuthenticationException ex)

@@ -59,11 +59,23 @@ namespace Calrevel.Iiko.Pos.Extensions
                     UrlSegment       = request.Parameters?.Where(i => i.Type == ParameterType.UrlSegment).ToDictionary(item => item.Name, item => item.Value).FirstOrDefault().Value,
                 };
 
+                // A body that is not JSON, such as a plain-text error or an HTML page, is logged as text.
+                object data;
+                try
+                {
+                    data = JsonConvert.DeserializeObject(response?.Content ?? string.Empty);
+                }
+                catch (JsonException)
+                {
+                    data = response?.Content;
+                }
+
+                // A header that comes more than once, such as Set-Cookie, is logged with its values joined.
                 var responseSettings = new
                 {
                     StatusCode    = response?.StatusCode,
-                    Data          = JsonConvert.DeserializeObject(response?.Content ?? string.Empty),
-                    Headers       = response?.Headers?.ToDictionary(item => item.Name, item => item.Value),
+                    Data          = data,
+                    Headers       = response?.Headers?.GroupBy(item => item.Name).ToDictionary(group => group.Key, group => string.Join(", ", group.Select(item => item.Value))),
                     ErrorMessage  = response?.ErrorMessage,
                     ResponseStatus = response?.ResponseUri,
                 };

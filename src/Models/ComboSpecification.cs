@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using Calrevel.Iiko.Pos.Enums;
 using Newtonsoft.Json;
 
@@ -28,9 +29,9 @@ namespace Calrevel.Iiko.Pos.Models
         public decimal PriceModification { get; set; }
 
         /// <summary>
-        /// A single ComboGroup with no members, so group details are not kept.
+        /// The combo's groups; ComboGroup has no members, so group details are not kept.
         /// </summary>
         [JsonProperty("groups")] 
-        public ComboGroup Groups { get; set; }
+        public ReadOnlyCollection<ComboGroup> Groups { get; set; }
     }
 }

@@ -12,6 +12,6 @@ namespace Calrevel.Iiko.Pos.Models
         public Guid Id { get; set; }
 
         [JsonProperty("name")]
-        public string Тame { get; set; }
+        public string Name { get; set; }
     }
 }

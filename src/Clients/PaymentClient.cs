@@ -88,10 +88,9 @@ namespace Calrevel.Iiko.Pos.Clients
                 discountsMode,
             };
 
-            var request = new RestRequest($"api/v2/getPayments", Method.Post).AddJsonBody(data);
-            var response = RestClient.Execute<PaymentsData>(request, Logger);
+            var request = new RestRequest("api/v2/getPayments", Method.Post).AddJsonBody(data);
 
-            return response;
+            return RestClient.Execute<PaymentsData>(request, Logger);
         }
     }
 }

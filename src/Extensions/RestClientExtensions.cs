@@ -85,15 +85,15 @@ namespace Calrevel.Iiko.Pos.Extensions
                 if (response!.ErrorException != null)
                     logger?.Error(response.ErrorException, "{Method} {Path}{Query}\n\nRequest: {Request}\n\nResponse: {Response}",
                         request.Method.ToString().ToUpper(),
-                        client.BuildUri(request).AbsolutePath.ToString(),
-                        client.BuildUri(request).Query.ToString(),
+                        client.BuildUri(request).AbsolutePath,
+                        client.BuildUri(request).Query,
                         JsonConvert.SerializeObject(body, Formatting.Indented),
                         JsonConvert.SerializeObject(responseSettings, Formatting.Indented));
                 else
                     logger?.Information("{Method} {Path}{Query}\n\nRequest: {Request}\n\nResponse: {Response}",
                         request.Method.ToString().ToUpper(),
-                        client.BuildUri(request).AbsolutePath.ToString(),
-                        client.BuildUri(request).Query.ToString(),
+                        client.BuildUri(request).AbsolutePath,
+                        client.BuildUri(request).Query,
                         JsonConvert.SerializeObject(body, Formatting.Indented),
                         JsonConvert.SerializeObject(responseSettings, Formatting.Indented));
             }
